@@ -31,6 +31,13 @@ namespace Axls2csv
 
             using (StreamWriter writer = new StreamWriter(args[2], false, Encoding.Default))
             {
+               for (int i = 0, n = odbcRdr.FieldCount; i < n; i++)
+               {
+                  if (i != 0) writer.Write(",");
+                  writer.Write(CsvEscaper.Escape(odbcRdr.GetName(i)));
+               }
+               writer.WriteLine();
+
                while(odbcRdr.Read())
                {
                   for (int i = 0, n = odbcRdr.FieldCount; i < n; i++)
