@@ -8,5 +8,5 @@ sqlite3 $t/b.xls "CREATE TABLE 'Sheet1\$'(name TEXT, n REAL); CREATE TABLE 'Shee
    INSERT INTO 'Sheet2\$' VALUES('other');"
 check "$(bin/Axls2csv $t/b.xls 'Sheet1$' $t/o.csv)" Ok "prints Ok"
 check "$(cat $t/o.csv; echo .)" $'name,n\nplain,2.5\n"a,b",3\n"say ""hi""",\n"two\nlines",-1\n.' "CSV of Sheet1\$"
-bin/Axls2csv a b 2>$t/e; check "$?:$(cat $t/e)" '1:Axls2csv <input.xls> <Descriptor1$> <output.csv>' usage
+bin/Axls2csv a b 2>$t/e; check "$?:$(cat $t/e)" '1:Axls2csv <input.xls> <Sheet1$> <output.csv>' usage
 echo "$pass passed, $fail failed"; [ $fail = 0 ]

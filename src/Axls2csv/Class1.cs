@@ -13,7 +13,7 @@ namespace Axls2csv
       {
          if (args.Length < 3)
          {
-            Console.Error.WriteLine("Axls2csv <input.xls> <Descriptor1$> <output.csv>");
+            Console.Error.WriteLine("Axls2csv <input.xls> <Sheet1$> <output.csv>");
             Environment.Exit(1);
          }
 
